@@ -29,42 +29,39 @@ public static class Game
 		return made;
 	}
 
-	static T Add<T>(GameObject to, Vector3? size = null) where T : Component, new()
+	static Text Label(string name, Transform parent)
 	{
-		T component = to.AddComponent<T>();
-		if (component is Collider box && size != null) box.size = size.Value;
-		return component;
+		Text label = Make(name, 0, parent).AddComponent<Text>();
+		label.text = "0";
+		return label;
 	}
-
-	static Text Label(string name, Transform parent) => Add<Text>(Make(name, 0, parent)).SetText("0");
-	static Text SetText(this Text label, string text) { label.text = text; return label; }
 
 	static GameObject Button(string name, Transform parent)
 	{
 		GameObject button = Make(name, 0, parent);
-		Add<Button>(button);
-		Add<Image>(button);
+		button.AddComponent<Button>();
+		button.AddComponent<Image>();
 		return button;
 	}
 
 	static GameObject Character(string name, bool playing, GameObject jumpParticle, GameObject collParticle)
 	{
 		GameObject body = Make(name, 0.7f, null, "jellyCube", 5.7f);
-		Add<Collider>(body);
-		Add<Rigidbody>(body);
-		JellyCube cube = Add<JellyCube>(body);
+		body.AddComponent<Collider>();
+		body.AddComponent<Rigidbody>();
+		JellyCube cube = body.AddComponent<JellyCube>();
 		cube.enabled = playing;
 		cube.jumpParticle = jumpParticle;
 		cube.collParticle = collParticle;
-		for (int i = 0; i < 2; i++) Add<Rigidbody>(Make("spring", 0.7f, body.transform, "springs"));
+		for (int i = 0; i < 2; i++) Make("spring", 0.7f, body.transform, "springs").AddComponent<Rigidbody>();
 		return body;
 	}
 
 	static GameObject Pod(string name, float y, string tag = "podColl")
 	{
 		GameObject pod = Make(name, y, null, tag);
-		Add<Animator>(pod);
-		Add<Collider>(pod, new Vector3(2, 0.4f, 2));
+		pod.AddComponent<Animator>();
+		pod.AddComponent<Collider>().size = new Vector3(2, 0.4f, 2);
 		return pod;
 	}
 
@@ -75,13 +72,13 @@ public static class Game
 		GameObject jumpParticle = EngineLoop.Prefab(Make("jumpParticle"));
 		GameObject collParticle = EngineLoop.Prefab(Make("collParticle"));
 		GameObject questionMark = EngineLoop.Prefab(Make("questionMark", 0.7f, null, "jellyCube", 5.7f));
-		Add<Collider>(questionMark);
+		questionMark.AddComponent<Collider>();
 		GameObject[] characters = Enumerable.Range(0, 4).Select(i => EngineLoop.Prefab(Character("jelly" + i, false, jumpParticle, collParticle))).ToArray();
 		GameObject coin = EngineLoop.Prefab(Make("coin", 0, null, "coin"));
-		Add<Collider>(coin).isTrigger = true;
+		coin.AddComponent<Collider>().isTrigger = true;
 
 		Character("jelly0", true, jumpParticle, collParticle);
-		Add<Collider>(Make("StartPod"), new Vector3(3, 0.4f, 3));
+		Make("StartPod").AddComponent<Collider>().size = new Vector3(3, 0.4f, 3);
 		GameObject firstPod = Pod("pod", 2.6f);
 
 		GameObject mainMenu = Make("mainMenu"), gameMenu = Make("gameMenu"), gameOverMenu = Make("gameOverMenu");
@@ -98,38 +95,38 @@ public static class Game
 		coins = Label("coins", null);
 
 		waterObject = Make("water", -1.3f);
-		Add<Rigidbody>(waterObject);
-		Add<AudioSource>(waterObject);
-		Add<Collider>(waterObject, new Vector3(20, 1, 20));
-		water water = Add<water>(waterObject);
+		waterObject.AddComponent<Rigidbody>();
+		waterObject.AddComponent<AudioSource>();
+		waterObject.AddComponent<Collider>().size = new Vector3(20, 1, 20);
+		water water = waterObject.AddComponent<water>();
 		water.deadParticles = deadParticles;
 		water.gameOverMenu = gameOverMenu;
 		water.sounds = new[] { "jump", "land", "coin", "death" }.Select(clip => new AudioClip { name = clip }).ToArray();
 
 		water.mainCamera = mainCamera;
-		Add<Camera>(mainCamera);
-		Add<AudioSource>(mainCamera);
-		tapToPlay play = Add<tapToPlay>(mainCamera);
+		mainCamera.AddComponent<Camera>();
+		mainCamera.AddComponent<AudioSource>();
+		tapToPlay play = mainCamera.AddComponent<tapToPlay>();
 		play.firstPod = firstPod;
 		play.deadParticles = deadParticles;
-		spawnObjects spawn = Add<spawnObjects>(mainCamera);
+		spawnObjects spawn = mainCamera.AddComponent<spawnObjects>();
 		spawn.walls = EngineLoop.Prefab(Make("walls", 0, null, "Untagged", 6.7f));
 		spawn.pod1 = EngineLoop.Prefab(Pod("pod1", 0));
 		spawn.pod2 = EngineLoop.Prefab(Pod("pod2", 0));
 		spawn.coin = coin;
 		spawn.lastPod = firstPod;
 		spawn.lastWalls = Make("walls", 0, null, "Untagged", 6.7f);
-		cameraFollow follow = Add<cameraFollow>(mainCamera);
+		cameraFollow follow = mainCamera.AddComponent<cameraFollow>();
 		follow.podMaterial1 = new Material();
 		follow.podMaterial2 = new Material();
 		follow.podMaterial3 = new Material();
 		follow.jellyCubeMeterial = new Material();
-		choseChracter carousel = Add<choseChracter>(mainCamera);
+		choseChracter carousel = mainCamera.AddComponent<choseChracter>();
 		carousel.lockedCharacter = questionMark;
 		carousel.tapTopPlay = tapTopPlay;
 		carousel.unlockCharacter = unlockCharacter;
 		carousel.characterJelly = characters;
-		UI ui = Add<UI>(mainCamera);
+		UI ui = mainCamera.AddComponent<UI>();
 		ui.soundSprites = new[] { new Sprite { name = "soundOn" }, new Sprite { name = "soundOff" } };
 		ui.musicSprites = new[] { new Sprite { name = "musicOn" }, new Sprite { name = "musicOff" } };
 		ui.soundBtn = soundBtn.GetComponent<Button>();
@@ -172,7 +169,7 @@ public static class Game
 			case "coin":
 				GameObject coin = GameObject.FindGameObjectWithTag("coin");
 				if (!inPlay || coin == null) return "no coin to touch";
-				EngineLoop.Contact(cube, coin, true);
+				EngineLoop.Contact(cube, coin);
 				break;
 			case "drown":
 				if (!inPlay) return "no cube in play";

@@ -188,9 +188,10 @@ namespace UnityEngine
 			routines.RemoveAll(r => !InScene(r.owner.gameObject));
 		}
 
-		/// <summary>Delivers OnCollisionEnter, or OnTriggerEnter for a trigger, to the scripts of both objects.</summary>
-		public static void Contact(GameObject a, GameObject b, bool trigger = false)
+		/// <summary>Delivers OnCollisionEnter, or OnTriggerEnter when either collider is a trigger, to the scripts of both objects.</summary>
+		public static void Contact(GameObject a, GameObject b)
 		{
+			bool trigger = new[] { a, b }.Any(g => g.GetComponent<Collider>()?.isTrigger == true);
 			foreach (var (self, other) in new[] { (a, b), (b, a) })
 			{
 				self.SendMessage(trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? other.GetComponent<Collider>() : new Collision { gameObject = other });
