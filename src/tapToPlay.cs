@@ -119,8 +119,8 @@ public class tapToPlay : MonoBehaviour {
 				}
 			}
 		}
-		// FindGameObjectWithTag can still return a character destroyed this frame, since Destroy
-		// is deferred. Clearing springs forces JellyCube.Update to look them up again.
-		GameObject.FindGameObjectWithTag("jellyCube").GetComponent<JellyCube>().springs = null;
+		// Clears springs on the chosen character; a tag lookup could return one destroyed this
+		// frame, since Destroy is deferred. JellyCube.Update looks them up again.
+		jellyCube.GetComponent<JellyCube>().springs = null;
 	}
 }
