@@ -204,7 +204,8 @@ public class choseChracter : MonoBehaviour {
 		}
 		else if(hit.collider.transform.position.x == 0)
 		{
-			PlayerPrefs.SetInt("selectedCharacter", PlayerPrefs.GetInt("character"));
+			// Characters keep their slots, so the tapped one's number is the count to its left.
+			PlayerPrefs.SetInt("selectedCharacter", jelly.FindAll(character => character.transform.position.x < 0).Count);
 			PlayerPrefs.Save();
 		}
 	}

@@ -67,7 +67,7 @@ public class JobTests
 		Assert.Equal(new[] { -1.5f, 0, 1.5f }, Characters.Select(c => c.transform.position.x));
 		Play(Left, Centre);
 		Assert.Equal(new[] { 0, 1.5f, 3 }, Characters.Select(c => c.transform.position.x));
-		Assert.Equal(1, PlayerPrefs.GetInt("selectedCharacter"));
+		Assert.Equal(0, PlayerPrefs.GetInt("selectedCharacter"));
 		Play(Right, Right);
 		Assert.Null(Find("tapToPlay"));
 		Assert.NotNull(Find("unlockCharacter"));
