@@ -5,8 +5,6 @@ using UnityEngine.SocialPlatforms;
 
 using GoogleMobileAds.Api;
 
-using System;
-
 using GooglePlayGames;
 
 //Admob
@@ -18,8 +16,6 @@ public class UI : MonoBehaviour {
 
 	private BannerView bannerView;
 	private InterstitialAd interstitial;
-	private static Action<bool> ps;
-	private static Action<bool> pt;
 
 	void Start () {
 		// Play Games is only activated and signed in while the flag is 0; a failed sign-in sets it
