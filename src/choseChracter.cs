@@ -115,7 +115,7 @@ public class choseChracter : MonoBehaviour {
 							PlayerPrefs.SetInt("character", PlayerPrefs.GetInt("character") + 1);
 							PlayerPrefs.Save();
 
-							Instantiate (characterJelly[(PlayerPrefs.GetInt("character")) ], new Vector3(hit.collider.transform.position.x, 0.7f, 5.7f), Quaternion.identity);
+							Instantiate (characterJelly[PlayerPrefs.GetInt("character")], new Vector3(hit.collider.transform.position.x, 0.7f, 5.7f), Quaternion.identity);
 							hit.collider.transform.position = new Vector3(hit.collider.transform.position.x + 1.5f, hit.collider.transform.position.y, hit.collider.transform.position.z);
 							CheckJellys();
 						}

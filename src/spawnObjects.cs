@@ -25,7 +25,7 @@ public class spawnObjects : MonoBehaviour {
 		// approximately; lastWalls must be set in the scene.
 		if(podCount >= 3)
 		{
-			lastWalls = Instantiate (walls, new Vector3 (0, lastWalls.transform.position.y + 15, 6.7f), Quaternion.identity) as GameObject;
+			lastWalls = Instantiate (walls, new Vector3 (0, lastWalls.transform.position.y + 15, 6.7f), Quaternion.identity);
 			podCount = 0;
 		}
 	}
@@ -57,12 +57,12 @@ public class spawnObjects : MonoBehaviour {
 		case 1:
 		case 2:
 		case 3:
-			lastPod = Instantiate (pod1, new Vector3 (0, lastPod.transform.position.y + 2.6f, 5.8f), Quaternion.identity) as GameObject;
+			lastPod = Instantiate (pod1, new Vector3 (0, lastPod.transform.position.y + 2.6f, 5.8f), Quaternion.identity);
 			lastPod.GetComponent<Animator>().speed = gameManager.pod2AnimationSpeed[Random.Range(0, 4)];
 			podCount += 1;
 			break;
 		case 4:
-			lastPod = Instantiate(pod2, new Vector3(0, lastPod.transform.position.y + 2.6f, 5.8f), Quaternion.Euler(0, 0, 0)) as GameObject;
+			lastPod = Instantiate(pod2, new Vector3(0, lastPod.transform.position.y + 2.6f, 5.8f), Quaternion.Euler(0, 0, 0));
 			lastPod.GetComponent<Animator>().speed = gameManager.pod1AnimationSpeed[Random.Range(0, 3)];
 			podCount += 1;
 			break;
