@@ -144,8 +144,7 @@ public class UI : MonoBehaviour {
 	private void RequestBanner()
 	{
 		
-		string adUnitId;
-		adUnitId = gameManager.admobBannerID;
+		string adUnitId = gameManager.admobBannerID;
 		
 		// Create a 320x50 banner at the configured position.
 		if(gameManager.addmobBannerPosition == "top")
@@ -164,8 +163,7 @@ public class UI : MonoBehaviour {
 	
 	private void RequestInterstitial()
 	{
-		string adUnitId;
-		adUnitId = gameManager.admobInterstitiaID;
+		string adUnitId = gameManager.admobInterstitiaID;
 		
 		// Initialize an InterstitialAd.
 		interstitial = new InterstitialAd(adUnitId);
