@@ -62,7 +62,7 @@ public class spawnObjects : MonoBehaviour {
 			podCount += 1;
 			break;
 		case 4:
-			lastPod = Instantiate(pod2, new Vector3(0, lastPod.transform.position.y + 2.6f, 5.8f), Quaternion.Euler(0, 0, 0));
+			lastPod = Instantiate(pod2, new Vector3(0, lastPod.transform.position.y + 2.6f, 5.8f), Quaternion.identity);
 			lastPod.GetComponent<Animator>().speed = gameManager.pod1AnimationSpeed[Random.Range(0, 3)];
 			podCount += 1;
 			break;
