@@ -21,12 +21,12 @@ public static class gameManager {
 
 	public static Color32[] jellyCubeColor = {new Color32 (255, 91, 1, 255), new Color32 (255, 214, 1, 255), new Color32 (211, 47, 47, 255)};
 
-	public static float[] pod1AnimationSpeed = {1.4f, 1.6f, 1.8f};
+	public static float[] pod2AnimationSpeed = {1.4f, 1.6f, 1.8f};
 	/// <summary>
-	/// spawnObjects uses these crosswise: pod1 draws from pod2AnimationSpeed with Range(0, 4), pod2
-	/// from pod1AnimationSpeed with Range(0, 3), so the lengths must stay 4 and 3.
+	/// spawnObjects draws pod1's speed with Range(0, 4) and pod2's with Range(0, 3), so the lengths
+	/// must stay 4 and 3.
 	/// </summary>
-	public static float[] pod2AnimationSpeed = {1.4f, 1.6f, 1.8f, 2f};
+	public static float[] pod1AnimationSpeed = {1.4f, 1.6f, 1.8f, 2f};
 
 	public static string gameName = "Tech Hack\nJelly Panda\nJumper "; // Change Game Name
 	public static string rateUrl = "https://play.google.com/store/apps/details?id=com.example.game"; // Change Game Url

@@ -58,12 +58,12 @@ public class spawnObjects : MonoBehaviour {
 		case 2:
 		case 3:
 			lastPod = Instantiate (pod1, new Vector3 (0, lastPod.transform.position.y + 2.6f, 5.8f), Quaternion.identity);
-			lastPod.GetComponent<Animator>().speed = gameManager.pod2AnimationSpeed[Random.Range(0, 4)];
+			lastPod.GetComponent<Animator>().speed = gameManager.pod1AnimationSpeed[Random.Range(0, 4)];
 			podCount += 1;
 			break;
 		case 4:
 			lastPod = Instantiate(pod2, new Vector3(0, lastPod.transform.position.y + 2.6f, 5.8f), Quaternion.identity);
-			lastPod.GetComponent<Animator>().speed = gameManager.pod1AnimationSpeed[Random.Range(0, 3)];
+			lastPod.GetComponent<Animator>().speed = gameManager.pod2AnimationSpeed[Random.Range(0, 3)];
 			podCount += 1;
 			break;
 		}
